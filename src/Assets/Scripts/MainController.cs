@@ -68,6 +68,7 @@ public class MainController : MonoBehaviour
 	{
 		me.endGameMenu.SetActive(false);
 		me.StartGame();
+		FootStepSoundController.Play();
 	}
 	
 	public static void GameOver()
