@@ -155,8 +155,9 @@ public class GameTests
 		Collider ground = GameObject.Find("Ground").GetComponent<Collider>();
 		First<CoinController>().SendMessage("OnTriggerEnter", ground);
 		First<VehicleController>().SendMessage("OnTriggerEnter", ground);
-		Assert.Contains("coins: CoinGroup", Play("run 1"));
-		Assert.Contains("\"Score : 0\"", Play("run 1"));
-		Assert.Contains("Die False; music on", Play("run 1"));
+		string shown = Play("run 1");
+		Assert.Contains("coins: CoinGroup", shown);
+		Assert.Contains("\"Score : 0\"", shown);
+		Assert.Contains("Die False; music on", shown);
 	}
 }
