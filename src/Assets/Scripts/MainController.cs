@@ -273,29 +273,25 @@ public class MainController : MonoBehaviour
 				
 				if(distance > 100)
 				{
-					VehicleController busSpeed = lastObstacle.GetComponent<VehicleController>();
-					busSpeed.obstacleSpeed += 200;
+					lastObstacle.GetComponent<VehicleController>().obstacleSpeed += 200;
 					
 				}
 				
 				if(distance > 200)
 				{
-					VehicleController busSpeed = lastObstacle.GetComponent<VehicleController>();
-					busSpeed.obstacleSpeed += 300;
+					lastObstacle.GetComponent<VehicleController>().obstacleSpeed += 300;
 					
 				}
 				
 				if(distance > 300)
 				{
-					VehicleController busSpeed = lastObstacle.GetComponent<VehicleController>();
-					busSpeed.obstacleSpeed += 400;
+					lastObstacle.GetComponent<VehicleController>().obstacleSpeed += 400;
 					
 				}
 				
 				if(distance > 400)
 				{
-					VehicleController busSpeed = lastObstacle.GetComponent<VehicleController>();
-					busSpeed.obstacleSpeed += 500;
+					lastObstacle.GetComponent<VehicleController>().obstacleSpeed += 500;
 					
 				}
 				
