@@ -52,7 +52,7 @@ public class MainController : MonoBehaviour
 	private TextMesh scoreLabel;
 	private TextMesh finalScoreLabel;
 	private TextMesh highScoreLabel;
-	private TextMesh distanceRun;
+	private TextMesh distanceLabel;
 	
 	private UpdateDelegate updateDelegate;
 	
@@ -152,7 +152,7 @@ public class MainController : MonoBehaviour
 		GameObject distanceGameObject = GameObject.Find("DistanceLabel");
 		if (distanceGameObject != null)
 		{
-			distanceRun = (TextMesh) distanceGameObject.GetComponent(typeof(TextMesh));
+			distanceLabel = (TextMesh) distanceGameObject.GetComponent(typeof(TextMesh));
 		}
 		
 		GameObject finalScoreGameObject = GameObject.Find("FinalScore");
@@ -241,7 +241,7 @@ public class MainController : MonoBehaviour
 		distance += 0.1f;
 		
 		scoreLabel.text = "Score : " + score;
-		distanceRun.text = "Distance : " + (int) distance + " M";
+		distanceLabel.text = "Distance : " + (int) distance + " M";
 		
 		obstacleSpawnCountDown-=Time.deltaTime;
 		if (obstacleSpawnCountDown < 0)
