@@ -8,20 +8,17 @@ public class SoundController : MonoBehaviour {
 	{
 		if (sound == null)
 		{
-			GameObject mainCamera = Camera.main.gameObject;
-			sound = (AudioSource) mainCamera.GetComponent(typeof(AudioSource));
+			sound = (AudioSource) Camera.main.gameObject.GetComponent(typeof(AudioSource));
 		}
 		
-		AudioClip myAudio = (AudioClip) Instantiate(Resources.Load("Audio/" + soundName));
-		sound.PlayOneShot(myAudio);
+		sound.PlayOneShot((AudioClip) Instantiate(Resources.Load("Audio/" + soundName)));
 	}
 	
 	public static void Play()
 	{
 		if (sound == null)
 		{
-			GameObject mainCamera = Camera.main.gameObject;
-			sound = (AudioSource) mainCamera.GetComponent(typeof(AudioSource));
+			sound = (AudioSource) Camera.main.gameObject.GetComponent(typeof(AudioSource));
 		}
 		
 		sound.Play();
