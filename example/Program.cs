@@ -1,4 +1,4 @@
-// The start: plays the engine's part for the game's scripts and no more. It builds the scene and the
+// The example: plays the engine's part for the game's scripts and no more. It builds the scene and the
 // Resources prefabs in code, with blank placeholder art, steps frames of 1/60 s, and turns the
 // commands typed on standard input into the engine's input and contact events (see README).
 using System;
